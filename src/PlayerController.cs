@@ -75,6 +75,7 @@ public class PlayerController : MonoBehaviour {
 				anim.SetBool("isMoving",isForward);
 			} else {
 				StepCounter = 0;
+				timer = 10;
 				isForward = false;
 				anim.SetBool("isMoving",isForward);
 			}
@@ -121,6 +122,7 @@ public class PlayerController : MonoBehaviour {
 				return true;
 			} else {
 				StepCounter = 0;
+				timer = 10;
 
 				return false;
 			}

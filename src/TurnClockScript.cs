@@ -50,6 +50,7 @@ public class TurnClockScript : MonoBehaviour {
 				return true;
 			} else {
 				StepCounter = 0;
+				timer = 10;
 				
 				return false;
 			}

@@ -132,6 +132,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void PlayerStaysOnTheGridAfterThirtyTurns ()
+	{
+		PlayerController p = Player();
+		for (int i = 0; i < 30; i++) {
+			Tap(i % 2 == 0 ? KeyCode.D : KeyCode.A);
+			Run(18);
+		}
+		Near(Vector3.forward, p.transform.forward);
+	}
+
+	[Fact]
 	public void PlayerQuitsOnEscapeAndReloadsTheLevelOnR ()
 	{
 		int built = -1;
