@@ -273,5 +273,12 @@ public class GameTests {
 		p.transform.position = new Vector3(0, 0, 20);
 		Run(20);
 		Near(new Vector3(-1, 0, 0), clock.transform.up);
+		for (int i = 1; i < 30; i++) {
+			p.transform.position = new Vector3(0, 0, 0);
+			Run(1);
+			p.transform.position = new Vector3(0, 0, 20);
+			Run(20);
+		}
+		Near(new Vector3(0, -1, 0), clock.transform.up);
 	}
 }
